@@ -91,8 +91,4 @@ public enum WeaponType { Light, Heavy, Tesla }
 
 public enum DamageType { Energy, Physical }
 
-public enum EnemyBehaviourModel { PassingBy, Duelant, Kamikadze, PassiveTrash }
-
-public enum AllyBehaviourModel { Passive, Defender, Aggressive }
-
 public enum Portrait { Player, Verg, Info}
