@@ -243,8 +243,8 @@ public abstract class A_HistrioBase : MonoBehaviour
     void EffectsTick()
     {
         // Durations count down in whole seconds; an effect is removed on the tick after it reaches
-        // 0. Removing from the list that ForEach is walking will throw.
-        positiveEffects.ForEach(positiveEffect =>
+        // 0. Each list is walked as a copy, so removing an expired effect does not break the walk.
+        new List<I_PositiveEffect>(positiveEffects).ForEach(positiveEffect =>
         {
             if (positiveEffect.PositiveEffectDuration > 0)
                 positiveEffect.PositiveEffectDuration--;
@@ -252,7 +252,7 @@ public abstract class A_HistrioBase : MonoBehaviour
                 RemoveEffect(positiveEffect, null);
         });
 
-        negativeEffects.ForEach(negativeEffect =>
+        new List<I_NegativeEffect>(negativeEffects).ForEach(negativeEffect =>
          {
              if (negativeEffect.DamageHealthOverTime != 0)
                  CurHealth = CurHealth - negativeEffect.DamageHealthOverTime;
