@@ -265,7 +265,7 @@ public class S_GUI : MonoBehaviour {
 			}
 			if (GUILayout.Button("Previous checkpoint")) {
 				Time.timeScale = 1.0f;
-				// Setting CurMod to zero leaves the menu open and timeScale at 1.
+				// Setting CurMod to zero kills the player, which reloads the level with the menu closed.
 				player.GetComponent<U_HistrioPlayer>().CurMod = 0;
 			}
 			if (GUILayout.Button("Exit to main menu")) {

@@ -207,10 +207,11 @@ public class U_HistrioPlayer : A_HistrioBase {
     }
 
     /// <summary>
-    /// Adds nothing beyond the base death handling.
+    /// The only checkpoints are a level's start and end, so the player's death restarts the level.
     /// </summary>
     public override void Death()
     {
         base.Death();
+        Application.LoadLevel(Application.loadedLevel);
     }
 }
