@@ -31,8 +31,8 @@ public abstract class A_HistrioAI : A_HistrioBase
         {
             base.MovingSpeed = value;
             // Keeps the agent in step with the stat, so buffs and debuffs that change MovingSpeed
-            // also change actual travel speed. Needs myNavAgent, which Awake assigns only after
-            // the slots are installed.
+            // also change actual travel speed. Needs myNavAgent, which Awake assigns before the
+            // slots are installed.
             myNavAgent.speed = value;
         }
     }
@@ -40,6 +40,9 @@ public abstract class A_HistrioAI : A_HistrioBase
     public override void Awake()
     {
         base.Awake();
+        // The agent is fetched before the slots are installed, since a module that changes
+        // MovingSpeed sets the agent's speed too.
+        myNavAgent = GetComponent<NavMeshAgent>();
 
         if (lightWeaponSlot)
         {
@@ -71,9 +74,6 @@ public abstract class A_HistrioAI : A_HistrioBase
             module2 = newModule.GetComponent<A_ModuleBase>();
             module2.Install(this);
         }
-        // The agent is fetched after base.Awake, so it can be read here and in later Updates but
-        // not by anything Awake calls earlier.
-        myNavAgent = GetComponent<NavMeshAgent>();
         myNavAgent.speed = MovingSpeed;
         baseSpeed = MovingSpeed;
         baseAccel = myNavAgent.acceleration;
