@@ -3,12 +3,12 @@ using UnityEngine;
 public class S_3Director : A_Director {
 
 	// Singleton Instance
-	private static S_2Director _instance;
-	public static S_2Director I{
+	private static S_3Director _instance;
+	public static S_3Director I{
 		get{
 			if(_instance == null)
 			{
-				_instance = FindObjectOfType(typeof(S_2Director)) as S_2Director;
+				_instance = FindObjectOfType(typeof(S_3Director)) as S_3Director;
 			}
 			return _instance;
 		}
