@@ -79,6 +79,7 @@ public class S_LevelManager : MonoBehaviour {
 			Application.LoadLevel(0);
 		}
 		Screen.showCursor = false;
+		music.enabled = S_Config.I.enableMusic;
 	}
 	
 	void Update () {
