@@ -32,6 +32,11 @@ namespace UnityEngine
                 return new GUISkin { name = name, customStyles = e.Elements("GUIStyle").Select(s => new GUIStyle { name = (string)s.Attribute("name") }).ToArray() };
             var go = new GameObject(name, false) { tag = (string)e.Attribute("tag") ?? "Untagged", layer = (int?)e.Attribute("layer") ?? 0 };
             if (parent != null) go.transform.SetParent(parent, false);
+            if (e.Attribute("position") is XAttribute at)
+            {
+                var xyz = at.Value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                go.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+            }
             foreach (var child in e.Elements())
             {
                 if (child.Name == "GameObject") { Build(child, (string)child.Attribute("name"), go.transform); continue; }
