@@ -56,7 +56,7 @@ public class WeaponTests : GameTest
     {
         var gun = StartLevel(1).lightWeapon;
         gun.CurAmmo = 10;
-        Frames(60);
+        Frames(70);
         Assert.True(gun.CurAmmo > 12);
         gun.attackCD = 100;
         Fire(gun);

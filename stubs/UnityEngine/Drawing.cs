@@ -35,7 +35,7 @@ namespace UnityEngine
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
     }
 
-    public enum EventType { Repaint = 7, repaint = 7, Layout = 8 }
+    public enum EventType { Repaint = 7, repaint = 7 }
     public class Event
     {
         public EventType type = EventType.Repaint;

@@ -83,7 +83,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -127,7 +126,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }

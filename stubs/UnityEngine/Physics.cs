@@ -5,7 +5,7 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
+    public enum ObstacleAvoidanceType { NoObstacleAvoidance, HighQualityObstacleAvoidance }
 
     public class Rigidbody : Component
     {
