@@ -105,7 +105,7 @@ public class EnemyTests : GameTest
     {
         StartLevel(1);
         var enemy = Enemy(new Vector3(5, 0, 0), EnemyBehaviourModel.Static);
-        enemy.SendMessage("OnTriggerExit", ActiveArea);
+        enemy.gameObject.SendMessage("OnTriggerExit", ActiveArea);
         Frames(45);
         Assert.True(enemy);
         Frames(10);
@@ -226,11 +226,11 @@ public class EnemyTests : GameTest
         Assert.True(blast.enabled);
         Frames(10);
         Assert.True(blast.radius > 0);
-        blast.SendMessage("OnTriggerEnter", ship.collider);
+        blast.gameObject.SendMessage("OnTriggerEnter", ship.collider);
         Assert.Equal(3, ship.CurHealth);
 
         var rock = Build("rock", ship.transform.position + new Vector3(1, 0, 0), go => { go.tag = "Obstacle"; go.AddComponent<Rigidbody>(); go.AddComponent<BoxCollider>(); });
-        blast.SendMessage("OnTriggerEnter", rock.GetComponent<Collider>());
+        blast.gameObject.SendMessage("OnTriggerEnter", rock.GetComponent<Collider>());
         Assert.NotEqual(Vector3.zero, rock.GetComponent<Rigidbody>().velocity);
 
         var bomber = Enemy(new Vector3(30, 0, 0), EnemyBehaviourModel.Static);
@@ -241,7 +241,7 @@ public class EnemyTests : GameTest
             Child(go, "scanner", Vector3.zero).AddComponent<BoxCollider>();
             Child(go, "firebreath", Vector3.zero).AddComponent<ParticleSystem>();
         });
-        blast.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
+        blast.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
         Host.Frame();
         Assert.False(other);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "explosive(Clone)"));

@@ -175,10 +175,10 @@ public class LevelTests : GameTest
         var rock = new GameObject("rock") { tag = "Obstacle" };
         var body = rock.AddComponent<Rigidbody>();
         var at = new[] { new ContactPoint { point = ship.transform.position } };
-        ship.SendMessage("OnCollisionEnter", new Collision { gameObject = enemy, contacts = at });
+        ship.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = enemy, contacts = at });
         Assert.Equal(4, ship.CurHealth);
         Assert.True(GameObject.Find("explosion_trash(Clone)"));
-        ship.SendMessage("OnCollisionEnter", new Collision { gameObject = rock, rigidbody = body, contacts = at });
+        ship.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = rock, rigidbody = body, contacts = at });
         Assert.Equal(3, ship.CurHealth);
         Assert.NotEqual(Vector3.zero, body.velocity);
         float suffer = ship.sufferAmount;

@@ -139,8 +139,8 @@ public class WeaponTests : GameTest
         var shot = Fire(ship.lightWeapon)[0];
         Assert.True(shot.isFriendly);
         Assert.Equal(S_LevelManager.I.mainSpeed + 20, shot.rigidbody.velocity.magnitude, 2);
-        shot.SendMessage("OnTriggerEnter", ship.collider);
-        shot.SendMessage("OnTriggerEnter", enemy.collider);
+        shot.gameObject.SendMessage("OnTriggerEnter", ship.collider);
+        shot.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(1.25f, enemy.CurShield, 3);
         Assert.Equal(4.25f, enemy.CurHealth, 3);
         Host.Frame();
@@ -148,7 +148,7 @@ public class WeaponTests : GameTest
 
         enemy.CurShield = 0.5f;
         Frames(5);
-        Fire(ship.lightWeapon)[0].SendMessage("OnTriggerEnter", enemy.collider);
+        Fire(ship.lightWeapon)[0].gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(0, enemy.CurShield);
         Assert.Equal(3.25f, enemy.CurHealth, 3);
     }
@@ -160,7 +160,7 @@ public class WeaponTests : GameTest
         var enemy = Enemy(new Vector3(5, 0, 0), EnemyBehaviourModel.Static);
         Host.Frame();
         // At full ammo the laser hits for 4: a quarter to the shield and a quarter to health.
-        Fire(ship.lightWeapon)[0].SendMessage("OnTriggerEnter", enemy.collider);
+        Fire(ship.lightWeapon)[0].gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(1, enemy.CurShield, 3);
         Assert.Equal(4, enemy.CurHealth, 3);
     }
@@ -172,7 +172,7 @@ public class WeaponTests : GameTest
         var enemy = Enemy(new Vector3(5, 0, 0), EnemyBehaviourModel.Static);
         Host.Frame();
         var rocket = Fire(ship.heavyWeapon)[0];
-        rocket.SendMessage("OnTriggerEnter", enemy.collider);
+        rocket.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.True(GameObject.Find("explosion(Clone)"));
         Assert.Equal(Vector3.zero, rocket.rigidbody.velocity);
         float radius = rocket.GetComponent<SphereCollider>().radius;
@@ -184,7 +184,7 @@ public class WeaponTests : GameTest
         var rock = Build("rock", ship.transform.position + new Vector3(2, 0, 0), go => { go.tag = "Obstacle"; go.AddComponent<Rigidbody>(); go.AddComponent<SphereCollider>(); });
         Frames(60);
         var bullet = Fire(ship.lightWeapon)[0];
-        bullet.SendMessage("OnTriggerEnter", rock.GetComponent<Collider>());
+        bullet.gameObject.SendMessage("OnTriggerEnter", rock.GetComponent<Collider>());
         Assert.NotEqual(Vector3.zero, rock.GetComponent<Rigidbody>().velocity);
         Host.Frame();
         Assert.False(bullet);
@@ -195,7 +195,7 @@ public class WeaponTests : GameTest
     {
         var ship = StartLevel(1);
         var shot = Fire(ship.lightWeapon)[0];
-        shot.SendMessage("OnTriggerExit", ActiveArea);
+        shot.gameObject.SendMessage("OnTriggerExit", ActiveArea);
         Assert.False(shot.collider.enabled);
     }
 
@@ -208,7 +208,7 @@ public class WeaponTests : GameTest
         Host.Key(KeyCode.D, true);
         Host.Frame();
         Assert.True(ship.shield.collider.enabled);
-        ship.shield.SendMessage("OnTriggerEnter", shot.collider);
+        ship.shield.gameObject.SendMessage("OnTriggerEnter", shot.collider);
         Assert.True(shot.isFriendly);
         Assert.True(Vector3.Dot(velocity, shot.rigidbody.velocity) < 0);
         Frames(105);
@@ -225,7 +225,7 @@ public class WeaponTests : GameTest
         Host.Frame();
         Assert.True(ship.shield.collider.enabled);
         Assert.Equal(3000, ship.shield.GetComponent<ParticleSystem>().emissionRate);
-        ship.shield.SendMessage("OnTriggerEnter", shot.collider);
+        ship.shield.gameObject.SendMessage("OnTriggerEnter", shot.collider);
         Assert.Equal(speed - 5, shot.rigidbody.velocity.magnitude, 3);
         Frames(155);
         Assert.False(ship.shield.collider.enabled);

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -28,27 +27,22 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            var map = new Dictionary<Object, Object>();
-            var go = CloneTree((GameObject)original, map);
-            foreach (var c in map.Values.OfType<Component>())
-                foreach (var f in Host.Fields(c.GetType()))
-                    if (f.GetValue(c) is Object o && map.TryGetValue(o, out var n)) f.SetValue(c, n);
+            var copies = new List<Component>();
+            var go = CloneTree((GameObject)original, copies);
             go.name = original.name + "(Clone)";
             go.transform.position = position;
             go.transform.rotation = rotation;
-            foreach (var c in map.Values.OfType<Component>().ToList()) Host.Awake(c);
+            foreach (var c in copies) Host.Awake(c);
             return go;
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        static GameObject CloneTree(GameObject src, List<Component> copies)
         {
             var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-            map[src] = go;
             var t = go.transform;
             t.localPosition = src.transform.localPosition;
             t.localRotation = src.transform.localRotation;
             t.localScale = src.transform.localScale;
-            map[src.transform] = t;
             foreach (var c in src.components.Skip(1))
             {
                 var copy = (Component)c.Copy();
@@ -61,10 +55,10 @@ namespace UnityEngine
                 copy.gameObject = go;
                 if (copy is MonoBehaviour mb) mb.started = false;
                 go.components.Add(copy);
-                map[c] = copy;
+                copies.Add(copy);
             }
             foreach (var child in src.transform.children.ToList())
-                CloneTree(child.gameObject, map).transform.SetParent(t, false);
+                CloneTree(child.gameObject, copies).transform.SetParent(t, false);
             return go;
         }
 
@@ -129,7 +123,6 @@ namespace UnityEngine
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
