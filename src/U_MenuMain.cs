@@ -228,7 +228,10 @@ public class U_MenuMain : MonoBehaviour
 					menuScreen = MenuScreen.Main;
 				}
 				if( GUILayout.Button("Discard changes") )
+				{
+					playerProfile = C_PlayerProfile.Load();
 					menuScreen = MenuScreen.Main;
+				}
 			}
 			
 			GUILayout.Space(7*hm);

@@ -60,6 +60,12 @@ public class MenuTests : GameTest
         Click(" Music");
         Click("Discard changes");
         Assert.True(C_PlayerProfile.Load().enableMusic);
+        Host.Frame();
+        Click("Configuration");
+        Host.Frame();
+        Assert.True(Shown("Toggle:  Music = True"));
+        Click("Apply config");
+        Assert.True(C_PlayerProfile.Load().enableMusic);
 
         Click("Show controls");
         Host.Frame();
