@@ -124,9 +124,6 @@ public class U_TeslaObjectBarrelFire : A_TeslaObject, I_Explosive, I_Sensor
         if (colli.GetComponent<A_ProjectileBase>() && !colli.GetComponent<U_ProjectileTesla>()) {
             Destroy(Instantiate(Resources.Load("explosion_trash"), myTransform.position, Quaternion.Euler(new Vector3(0f, 90f, 0f))), 2f);
             Detonate();
-
-            if (Attached)
-                Attached = false;
         }
     }
 
@@ -152,6 +149,9 @@ public class U_TeslaObjectBarrelFire : A_TeslaObject, I_Explosive, I_Sensor
 
     public void Detonate()
     {
+        if (Attached)
+            Attached = false;
+
         GameObject _ExpObject = Instantiate(
             Resources.Load("explosive"),
             myTransform.position + new Vector3(0f, 0.5f, 0f),

@@ -198,6 +198,18 @@ public class LevelObjectTests : GameTest
         Host.Frame();
         Assert.False(shotAt);
         Assert.False(ship.disarmed);
+
+        var blown = Barrel();
+        blown.Activate();
+        var blast = (GameObject)Object.Instantiate(Resources.Load("explosive"), blown.transform.position, Quaternion.identity);
+        blast.GetComponent<U_Explosive>().Activate();
+        blast.SendMessage("OnTriggerEnter", blown.collider);
+        Host.Frame();
+        Assert.False(blown);
+        int shots = Tagged<U_ProjectileMinigun>("Projectile").Length;
+        Host.Key(KeyCode.Q, true);
+        Frames(10);
+        Assert.True(Tagged<U_ProjectileMinigun>("Projectile").Length > shots);
     }
 
     [Fact]
