@@ -132,7 +132,7 @@ public abstract class A_HistrioBase : MonoBehaviour
             {
                 float value_u = _curHealth - value;
 
-                if(sufferAmount + Mathf.Abs(value_u) < 6)
+                if(sufferAmount + Mathf.Abs(value_u) * 1.75f < 6)
                     sufferAmount += Mathf.Abs(value_u) * 1.75f;
                 else
                     sufferAmount = 6;

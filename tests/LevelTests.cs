@@ -181,9 +181,11 @@ public class LevelTests : GameTest
         ship.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = rock, rigidbody = body, contacts = at });
         Assert.Equal(3, ship.CurHealth);
         Assert.NotEqual(Vector3.zero, body.velocity);
-        float suffer = ship.sufferAmount;
+        ship.sufferAmount = 2;
+        ship.CurHealth -= 3;
+        Assert.Equal(6, ship.sufferAmount);
         Host.Frame();
-        Assert.Equal(suffer, OnCamera<Vignetting>().intensity);
+        Assert.Equal(6, OnCamera<Vignetting>().intensity);
     }
 
     [Fact]
