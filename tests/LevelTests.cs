@@ -230,15 +230,22 @@ public class LevelTests : GameTest
     public void EscapePausesAndResumeGoesOn()
     {
         StartLevel(1);
+        var music = GameObject.Find("_manager").GetComponent<AudioSource>();
         Pause();
         Assert.Equal(0, Time.timeScale);
         Assert.True(Screen.showCursor);
         Assert.True(Shown("Box: Pause menu"));
-        Assert.False(GameObject.Find("_manager").GetComponent<AudioSource>().isPlaying);
         Click("Resume");
         Assert.Equal(1, Time.timeScale);
         Assert.False(S_GUI.I.showMenu || Screen.showCursor);
-        Assert.True(GameObject.Find("_manager").GetComponent<AudioSource>().isPlaying);
+        Assert.True(music.isPlaying);
+        Pause();
+        Assert.False(music.isPlaying);
+
+        StartLevel(1, p => p.enableMusic = false);
+        Pause();
+        Click("Resume");
+        Assert.False(GameObject.Find("_manager").GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]

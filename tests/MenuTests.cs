@@ -114,8 +114,11 @@ public class MenuTests : GameTest
 
         Drag("hw", "empty-slot");
         Assert.Equal("", C_PlayerProfile.Load().heavyWeapon);
-        Drag("wpt_tesla", "empty-slot");
-        Assert.Equal("wpt_tesla", C_PlayerProfile.Load().tesla);
+        Host.Hover("wpt_tesla");
+        Host.Frame();
+        Host.Mouse(0, true);
+        Frames(2);
+        Assert.Single(Host.Drawn, "Label: icon_wpt_tesla");
     }
 
     [Fact]

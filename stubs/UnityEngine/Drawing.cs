@@ -22,7 +22,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { if (enabled) isPlaying = true; }
         public void Pause() { isPlaying = false; }
     }
 
