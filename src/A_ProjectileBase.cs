@@ -49,8 +49,7 @@ public abstract class A_ProjectileBase : MonoBehaviour {
 	}
 
 	public virtual void ApplyDamage(A_HistrioBase victim){
-		// Physical damage splits 75% to shield and 75% to health; any other type uses 25% each, so
-		// the two can add up to more than AttackPower.
+		// Physical damage splits 75% to shield and 75% to health; any other type uses 25% each.
 		float shDamage = masterWeapon.damageType == DamageType.Physical? masterWeapon.AttackPower*0.75f : masterWeapon.AttackPower*0.25f;	// Damage for shield.
 		float hpDamage = masterWeapon.damageType == DamageType.Physical? masterWeapon.AttackPower*0.75f : masterWeapon.AttackPower*0.25f;	// Damage for health.
 		
@@ -65,8 +64,6 @@ public abstract class A_ProjectileBase : MonoBehaviour {
 			victim.CurShield = 0;
 			victim.CurHealth = victim.CurHealth + dif;
 		}
-		// Health damage is always applied, even when the shield absorbed the shield part.
-		victim.CurHealth = victim.CurHealth - hpDamage;
 	}
 
 	// Logic to spawn an explosion effect when this Projectile hits a relevant Collider.

@@ -142,7 +142,7 @@ public class WeaponTests : GameTest
         shot.gameObject.SendMessage("OnTriggerEnter", ship.collider);
         shot.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(1.25f, enemy.CurShield, 3);
-        Assert.Equal(4.25f, enemy.CurHealth, 3);
+        Assert.Equal(5, enemy.CurHealth, 3);
         Host.Frame();
         Assert.False(shot);
 
@@ -150,19 +150,19 @@ public class WeaponTests : GameTest
         Frames(5);
         Fire(ship.lightWeapon)[0].gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(0, enemy.CurShield);
-        Assert.Equal(3.25f, enemy.CurHealth, 3);
+        Assert.Equal(4.75f, enemy.CurHealth, 3);
     }
 
     [Fact]
-    public void EnergyShotsSplitAQuarterEach()
+    public void EnergyShotsHitTheShieldForAQuarter()
     {
         var ship = StartLevel(1, p => p.lightWeapon = "wpl_lsr_standart");
         var enemy = Enemy(new Vector3(5, 0, 0), EnemyBehaviourModel.Static);
         Host.Frame();
-        // At full ammo the laser hits for 4: a quarter to the shield and a quarter to health.
+        // At full ammo the laser hits for 4: a quarter to the shield, which holds, so health is untouched.
         Fire(ship.lightWeapon)[0].gameObject.SendMessage("OnTriggerEnter", enemy.collider);
         Assert.Equal(1, enemy.CurShield, 3);
-        Assert.Equal(4, enemy.CurHealth, 3);
+        Assert.Equal(5, enemy.CurHealth, 3);
     }
 
     [Fact]
