@@ -96,7 +96,7 @@ public abstract class A_WeaponBase : A_Equipment {
 		// Invoke base method first.
 		base.Start();
 		// Tell system to regenerate ammo in 1 seconds.
-		InvokeRepeating("RegenTick", 1f, 0.1f);
+		InvokeRepeating("RegenTick", 1f, 1f);
 	}
 
 	// Logic update method.

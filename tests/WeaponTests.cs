@@ -57,7 +57,7 @@ public class WeaponTests : GameTest
         var gun = StartLevel(1).lightWeapon;
         gun.CurAmmo = 10;
         Frames(70);
-        Assert.True(gun.CurAmmo > 12);
+        Assert.Equal(10 + gun.RegAmmo, gun.CurAmmo);
         gun.attackCD = 100;
         Fire(gun);
         float left = gun.CurAmmo;
