@@ -61,8 +61,8 @@ public class U_ProjectileAutoRocket : A_ProjectileBase {
 		else
 		{
 			// A dummy whose physics speed drops below 1 is removed, so stalled rockets do not
-			// linger.
-			if(myRigidbody.velocity.magnitude<1)
+			// linger; an exploding one is stopped on purpose and lives out its second.
+			if(myRigidbody.velocity.magnitude<1 && !isExploding)
 				Destroy(myGameObject);
 		}
 	}

@@ -107,6 +107,11 @@ public class WeaponTests : GameTest
         Assert.Equal(2, rockets.Length);
         Assert.Equal(near.Select(e => e.transform).OrderBy(t => t.position.z), rockets.Select(r => r.target).OrderBy(t => t.position.z));
         Assert.All(rockets, r => Assert.Equal(1 + launcher.projectileSpeed, r.corSpeed));
+
+        dummy.gameObject.SendMessage("OnTriggerEnter", near[0].collider);
+        float radius = dummy.GetComponent<SphereCollider>().radius;
+        Frames(10);
+        Assert.True(dummy && dummy.GetComponent<SphereCollider>().radius > radius);
     }
 
     [Fact]
