@@ -57,7 +57,9 @@ public class U_TeslaObjectBarrelFire : A_TeslaObject, I_Explosive, I_Sensor
                 // Follows 1.5 in front of the player; the extra mainSpeed term keeps it from
                 // trailing during fast scrolling.
                 myTransform.position = Vector3.Lerp(myTransform.position, player.position + player.right * 1.5f, Time.deltaTime * 5f + S_LevelManager.I.mainSpeed / 20f);
-                myTransform.eulerAngles = Vector3.Lerp(myTransform.eulerAngles, new Vector3(90f, 0f, -60f), Time.deltaTime * 3f);
+                // Each angle eases the short way round, as eulerAngles reads back in 0..360.
+                Vector3 angles = myTransform.eulerAngles;
+                myTransform.eulerAngles = new Vector3(Mathf.LerpAngle(angles.x, 90f, Time.deltaTime * 3f), Mathf.LerpAngle(angles.y, 0f, Time.deltaTime * 3f), Mathf.LerpAngle(angles.z, -60f, Time.deltaTime * 3f));
             }
 
             // Release is allowed only after 1.5 seconds, so the same E press that activated it

@@ -178,6 +178,7 @@ public class LevelObjectTests : GameTest
         Frames(80);
         Assert.False(enemy);
         Assert.True(Vector3.Distance(barrel.transform.position, ship.transform.position + ship.transform.right * 1.5f) < 1);
+        Assert.InRange(barrel.transform.eulerAngles.z, 295, 305);
         Assert.True(barrel.transform.FindChild("firebreath").GetComponent<ParticleSystem>().emissionRate > 0);
 
         Host.Key(KeyCode.E, true);
