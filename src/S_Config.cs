@@ -36,9 +36,11 @@ public class S_Config : MonoBehaviour
 	
 	void Awake()
 	{		
-		// Load returns null when there is no profile file, and the profile fields are read right
-		// after this.
+		// Load returns null when there is no profile file; S_LevelManager then returns to the
+		// menu, so there is nothing to apply.
 		playerProfile = C_PlayerProfile.Load();
+		if(playerProfile == null)
+			return;
 		
 		// Each effect is switched only if the main camera has that component.
 		if(Camera.main.GetComponent<SunShafts>())

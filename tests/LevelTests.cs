@@ -24,9 +24,14 @@ public class LevelTests : GameTest
     [Fact]
     public void LevelWithoutProfileReturnsToTheMenu()
     {
+        var errors = new System.IO.StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
         Application.LoadLevel(1);
         Host.Frame();
+        System.Console.SetError(stderr);
         Assert.Equal(0, Application.loadedLevel);
+        Assert.True(errors.ToString() == "", errors.ToString());
     }
 
     [Fact]
