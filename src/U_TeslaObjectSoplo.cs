@@ -122,9 +122,8 @@ public class U_TeslaObjectSoplo : A_TeslaObject, I_Sensor {
     {
         if (activated)
         {
-            // Explosion origin is a world point taken from the local right direction, not an
-            // offset from the nozzle.
-            myRigidbody.AddExplosionForce(70f, myTransform.right * 5f, 10f);
+            // Explosion origin is 5 units along the nozzle's right, so it is pushed the other way.
+            myRigidbody.AddExplosionForce(70f, myTransform.position + myTransform.right * 5f, 10f);
             myRigidbody.AddForce(-myTransform.up * 10f);
         }
     }

@@ -238,7 +238,7 @@ public class LevelObjectTests : GameTest
     public void NozzleBurnsEnemiesAndThePlayerAndPushesItself()
     {
         var ship = StartLevel(1);
-        var nozzle = Build("nozzle", new Vector3(5, 0, 0), go =>
+        var nozzle = Build("nozzle", new Vector3(50, 0, 0), go =>
         {
             go.tag = "TeslaObject";
             go.AddComponent<Rigidbody>();
@@ -255,7 +255,7 @@ public class LevelObjectTests : GameTest
         nozzle.gameObject.SendMessage("OnScannerTriggerEnter", enemy.collider);
         Frames(10);
         Assert.False(enemy);
-        Assert.NotEqual(Vector3.zero, nozzle.rigidbody.velocity);
+        Assert.True(nozzle.rigidbody.velocity.x < 0);
         Frames(500);
         Assert.False(scanner.enabled);
         nozzle.gameObject.SendMessage("OnScannerTriggerEnter", ship.collider);
