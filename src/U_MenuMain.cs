@@ -31,6 +31,8 @@ public class U_MenuMain : MonoBehaviour
 	public Texture2D activeHWIcon;
 	public Texture2D activeMDIcon;
 	public Texture2D activeSHIcon;
+	// The blank texture of an empty slot, made once rather than on every GUI event.
+	Texture2D blankTex;
 	/// <summary>
 	/// Height scale against a 1080-pixel reference, capped at 1, so layout shrinks on smaller
 	/// screens but never grows; 720 gives 0.667, 1440 gives 1.
@@ -119,6 +121,7 @@ public class U_MenuMain : MonoBehaviour
 			
 		}
 		skin = Resources.Load("MenuSkin") as GUISkin;
+		blankTex = new Texture2D(0,0);
 		hm = Screen.height;
 		hm = hm/1080f > 1f ? 1f : hm/1080f;
 		
@@ -333,14 +336,14 @@ public class U_MenuMain : MonoBehaviour
 				if(playerProfile.lightWeapon != string.Empty && CurDraging != playerProfile.lightWeapon)
 					GUILayout.Label(new GUIContent( ((GameObject)Resources.Load(playerProfile.lightWeapon)).GetComponent<A_Equipment>().icon, "lw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				else
-					GUILayout.Label(new GUIContent( new Texture2D(0,0), "lw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
+					GUILayout.Label(new GUIContent( blankTex, "lw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				
 				GUILayout.Space(20*hm);
 				
 				if(playerProfile.heavyWeapon != string.Empty && CurDraging != playerProfile.heavyWeapon)
 					GUILayout.Label(new GUIContent( ((GameObject)Resources.Load(playerProfile.heavyWeapon)).GetComponent<A_Equipment>().icon, "hw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				else
-					GUILayout.Label(new GUIContent( new Texture2D(0,0), "hw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
+					GUILayout.Label(new GUIContent( blankTex, "hw") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				
 				GUILayout.Space(20*hm);
 				// The tesla slot's tooltip is the object name, matching the "wpt_tesla" exclusion
@@ -354,20 +357,20 @@ public class U_MenuMain : MonoBehaviour
 				if(playerProfile.module1 != string.Empty && CurDraging != playerProfile.module1)
 					GUILayout.Label(new GUIContent( ((GameObject)Resources.Load(playerProfile.module1)).GetComponent<A_Equipment>().icon, "m1") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				else
-					GUILayout.Label(new GUIContent( new Texture2D(0,0), "m1") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
+					GUILayout.Label(new GUIContent( blankTex, "m1") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				
 				GUILayout.Space(20*hm);
 				
 				if(playerProfile.module2 != string.Empty && CurDraging != playerProfile.module2)
 					GUILayout.Label(new GUIContent( ((GameObject)Resources.Load(playerProfile.module2)).GetComponent<A_Equipment>().icon, "m2") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				else
-					GUILayout.Label(new GUIContent( new Texture2D(0,0), "m2") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
+					GUILayout.Label(new GUIContent( blankTex, "m2") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				
 				GUILayout.Space(20*hm);
 				if(playerProfile.shield != string.Empty && CurDraging != playerProfile.shield)
 					GUILayout.Label(new GUIContent( ((GameObject)Resources.Load(playerProfile.shield)).GetComponent<A_Equipment>().icon, "sh") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 				else
-					GUILayout.Label(new GUIContent( new Texture2D(0,0), "sh") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
+					GUILayout.Label(new GUIContent( blankTex, "sh") ,  GUILayout.Height(93*hm), GUILayout.Width(93*hm));
 			GUILayout.EndHorizontal();
 			
 			GUILayout.EndArea();
