@@ -163,7 +163,8 @@ public class U_HistrioEnemy : A_HistrioAI, I_Sensor
     {
         myNavAgent.enabled = true;
         isDisabled = false;
-        myAni.Resume();
+        if (myAni)
+            myAni.Resume();
     }
 
     private void OnTriggerEnter(Collider colli)
@@ -197,6 +198,10 @@ public class U_HistrioEnemy : A_HistrioAI, I_Sensor
 
     public void Engage()
     {
+        // The first call detaches the input child, so a later one (a scanner entered again) does
+        // nothing.
+        if (!myTransform.FindChild("input"))
+            return;
         inputAttractor = myTransform.FindChild("input").position;
         myTransform.FindChild("input").parent = null;
     }
