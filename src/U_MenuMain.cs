@@ -38,7 +38,7 @@ public class U_MenuMain : MonoBehaviour
 	/// screens but never grows; 720 gives 0.667, 1440 gives 1.
 	/// </summary>
 	float hm;
-	string curHover;
+	string curHover = string.Empty;
 	string curDraging = string.Empty;
 	/// <summary>
 	/// Assigning a slot key stores the item currently equipped in that slot, not the key; any other
