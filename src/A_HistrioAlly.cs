@@ -52,7 +52,7 @@ public class A_HistrioAlly : A_HistrioAI
             if(behaviourModel == AllyBehaviourModel.Aggressive && target)
                 myNavAgent.SetDestination(target.position - myTransform.right * 3);
             else
-                myNavAgent.SetDestination(Vector3.Lerp(myTransform.position, player.position + new Vector3(randX, player.position.y, randY), Time.deltaTime + S_LevelManager.I.mainSpeed / 25));
+                myNavAgent.SetDestination(Vector3.Lerp(myTransform.position, player.position + new Vector3(randX, 0, randY), Time.deltaTime + S_LevelManager.I.mainSpeed / 25));
         }
 
         if (!disarmed && behaviourModel != AllyBehaviourModel.Static)
