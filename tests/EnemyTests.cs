@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J13 to J16: modules, enemies, allies and drones, and the explosive.</summary>
+/// <summary>Modules, enemies, allies and drones, and the explosive.</summary>
 public class EnemyTests : GameTest
 {
     static U_HistrioEnemy Hunting(Vector3 offset, EnemyBehaviourModel model)

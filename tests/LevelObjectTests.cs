@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17, J18, J20 and J21: level triggers, directors, tesla objects and the meteor.</summary>
+/// <summary>Level triggers, directors, tesla objects and the meteor.</summary>
 public class LevelObjectTests : GameTest
 {
     static GameObject Trigger<T>(System.Action<T> setup = null) where T : MonoBehaviour

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5 to J8 and J19: a level's start, loadout, scrolling, the player's ship and the HUD.</summary>
+/// <summary>A level's start, loadout, scrolling, the player's ship and the HUD.</summary>
 public class LevelTests : GameTest
 {
     static T OnCamera<T>() where T : Behaviour { return Camera.main.GetComponent<T>(); }

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 to J4: the main menu, its profile, the hangar and the missions (U_MenuMain).</summary>
+/// <summary>The main menu, its profile, the hangar and the missions (U_MenuMain).</summary>
 public class MenuTests : GameTest
 {
     static void Drag(string from, string to)

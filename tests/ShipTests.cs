@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9: a ship's health, shield and mods, regen and effects (A_HistrioBase).</summary>
+/// <summary>A ship's health, shield and mods, regen and effects (A_HistrioBase).</summary>
 public class ShipTests : GameTest
 {
     [Fact]

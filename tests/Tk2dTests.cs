@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J22: 2D Toolkit's UI time and touch record.</summary>
+/// <summary>2D Toolkit's UI time and touch record.</summary>
 public class Tk2dTests : GameTest
 {
     [Fact]

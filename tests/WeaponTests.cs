@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10 to J12: weapons, projectiles and shields.</summary>
+/// <summary>Weapons, projectiles and shields.</summary>
 public class WeaponTests : GameTest
 {
     static A_ProjectileBase[] Shots() { return Tagged<A_ProjectileBase>("Projectile"); }
