@@ -30,15 +30,13 @@ public class S_1Director : A_Director
 		this.mainLight = GameObject.Find("light_directional").GetComponent<Light>();
 		// Every child of "_1" and "_2" needs a tk2dSprite. Otherwise null is added and the colour
 		// delegates throw.
-		foreach (object obj in GameObject.Find("_1").transform)
+		foreach (Transform child in GameObject.Find("_1").transform)
 		{
-			Transform transform = (Transform)obj;
-			this.sprites.Add(transform.GetComponent<tk2dSprite>());
+			this.sprites.Add(child.GetComponent<tk2dSprite>());
 		}
-		foreach (object obj2 in GameObject.Find("_2").transform)
+		foreach (Transform child in GameObject.Find("_2").transform)
 		{
-			Transform transform2 = (Transform)obj2;
-			this.sprites.Add(transform2.GetComponent<tk2dSprite>());
+			this.sprites.Add(child.GetComponent<tk2dSprite>());
 		}
 		this.sprites.Add(GameObject.Find("background_mist").GetComponent<tk2dSprite>());
 		// All sprites start transparent. They fade in only inside debris.

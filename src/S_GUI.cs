@@ -146,7 +146,7 @@ public class S_GUI : MonoBehaviour {
 			for (int i = 0; i<heatStrip; i++) {
 				Graphics.DrawTexture(new Rect(i*16*hm, 34*hm, 47*hm, 34*hm), shield5Tex, guiMat);
 			}
-			float percent = (float)player.CurShield * 5 / player.MaxShield; 
+			float percent = player.CurShield * 5 / player.MaxShield; 
 			// Missing fraction of the partial slot: for 2.4 slots it is 3 - 2.4 = 0.6, which picks
 			// shield2Tex. A whole number gives 0, which draws a full stripe.
 			percent = Mathf.CeilToInt(percent) - percent;

@@ -61,7 +61,7 @@ public class S_LevelManager : MonoBehaviour {
 		activeArea = GameObject.Find("activeAreaTrigger").transform;
 		
 		// Determine actual screen width and correct levels' constraints accordingly.
-		float width = (float)Screen.width, height = (float)Screen.height;
+		float width = Screen.width, height = Screen.height;
 		float aspect = width / height;
 		leftConstraint.position = new Vector3(aspect * -10.3f / 2.069111f, 3, 0);
 		rightConstraint.position = new Vector3(aspect * 10.3f / 2.069111f, 3, 0);

@@ -16,7 +16,7 @@ public static class tk2dUITime
 
 	public static void Init()
 	{
-		tk2dUITime.lastRealTime = (double)Time.realtimeSinceStartup;
+		tk2dUITime.lastRealTime = Time.realtimeSinceStartup;
 		tk2dUITime._deltaTime = Time.maximumDeltaTime;
 	}
 
@@ -27,14 +27,14 @@ public static class tk2dUITime
 		// stall gives no huge step.
 		if (Time.timeScale < 0.001f)
 		{
-			tk2dUITime._deltaTime = Mathf.Min(1f / 15f, (float)((double)realtimeSinceStartup - tk2dUITime.lastRealTime));
+			tk2dUITime._deltaTime = Mathf.Min(1f / 15f, (float)(realtimeSinceStartup - tk2dUITime.lastRealTime));
 		}
 		else
 		{
 			// Undoes the scaling, e.g. deltaTime 0.01 at timeScale 0.5 gives 0.02.
 			tk2dUITime._deltaTime = Time.deltaTime / Time.timeScale;
 		}
-		tk2dUITime.lastRealTime = (double)realtimeSinceStartup;
+		tk2dUITime.lastRealTime = realtimeSinceStartup;
 	}
 
 	private static double lastRealTime;
