@@ -49,9 +49,8 @@ public abstract class A_ProjectileBase : MonoBehaviour {
 	}
 
 	public virtual void ApplyDamage(A_HistrioBase victim){
-		// Physical damage splits 75% to shield and 75% to health; any other type uses 25% each.
+		// Physical damage deals 75% of AttackPower, any other type 25%; the shield takes it first.
 		float shDamage = masterWeapon.damageType == DamageType.Physical? masterWeapon.AttackPower*0.75f : masterWeapon.AttackPower*0.25f;	// Damage for shield.
-		float hpDamage = masterWeapon.damageType == DamageType.Physical? masterWeapon.AttackPower*0.75f : masterWeapon.AttackPower*0.25f;	// Damage for health.
 		
 		// Calculate damage.
 		// If shield is added up to shDamage, deplete all shield and attack health point by remaining damage.

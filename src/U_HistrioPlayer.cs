@@ -113,8 +113,6 @@ public class U_HistrioPlayer : A_HistrioBase {
         // fading to zero.
         sufferAmount = Mathf.Lerp(sufferAmount, 2f, Time.deltaTime);
 
-        ParticleSystem _mainEngine = myEngines[0];
-
         // Moving forward, flame scales with own speed plus level scroll speed; moving back, it
         // drops from a 250 base, e.g. velocity.x of -2 gives 180.
         float _acceler = myRigidbody.velocity.x >= 0f ?
@@ -122,7 +120,7 @@ public class U_HistrioPlayer : A_HistrioBase {
             myRigidbody.velocity.x * 35f + 250f;
 
         myEngines[1].emissionRate = _acceler;
-        _mainEngine.emissionRate = _acceler;
+        myEngines[0].emissionRate = _acceler;
 
         // Set while a fire barrel is attached, which locks out all weapons and modules.
         if (!disarmed)
@@ -179,13 +177,11 @@ public class U_HistrioPlayer : A_HistrioBase {
         {
             CurHealth -= 1f;
 
-            GameObject _Destroyer = Instantiate(
+            Destroy(Instantiate(
                 Resources.Load("explosion_trash"),
                 colli.contacts[0].point,
                 Quaternion.Euler(new Vector3(0f, 90f, 0f))
-                ) as GameObject;
-
-            Destroy(_Destroyer, 1f);
+                ), 1f);
         }
 
         else if (colli.gameObject.CompareTag("Obstacle") || colli.gameObject.CompareTag("TeslaObject") && myRigidbody.drag != 1f)
@@ -196,13 +192,11 @@ public class U_HistrioPlayer : A_HistrioBase {
 
             CurHealth -= 1f;
 
-            GameObject _Destroyer = Instantiate(
+            Destroy(Instantiate(
                 Resources.Load("explosion_trash"),
                 colli.contacts[0].point,
                 Quaternion.Euler(new Vector3(0f, 90f, 0f))
-            ) as GameObject;
-
-            Destroy(_Destroyer, 1f);
+            ), 1f);
         }
     }
 

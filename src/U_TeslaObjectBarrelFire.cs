@@ -133,9 +133,8 @@ public class U_TeslaObjectBarrelFire : A_TeslaObject, I_Explosive, I_Sensor
     {
         if (activated && colli.CompareTag("Enemy"))
         {
-            A_HistrioBase _Base = colli.GetComponent<A_HistrioBase>();
             // Enemies entering the flame get CurMod set to 0.
-            _Base.CurMod = 0f;
+            colli.GetComponent<A_HistrioBase>().CurMod = 0f;
         }
     }
 

@@ -96,15 +96,13 @@ public class U_TeslaObjectSoplo : A_TeslaObject, I_Sensor {
     {
         if (activated && colli.CompareTag("Enemy"))
         {
-            A_HistrioBase _Base = colli.GetComponent<A_HistrioBase>();
-            _Base.CurMod = 0f;
+            colli.GetComponent<A_HistrioBase>().CurMod = 0f;
         }
 
         // The player is stopped too, unlike with the barrel.
         if (activated && colli.CompareTag("Player"))
         {
-            A_HistrioBase _Base = colli.GetComponent<A_HistrioBase>();
-            _Base.CurMod = 0f;
+            colli.GetComponent<A_HistrioBase>().CurMod = 0f;
         }
     }
 
