@@ -130,10 +130,10 @@ public abstract class A_HistrioBase : MonoBehaviour
             // from 2 gives 5.5.
             if(_curHealth > value)
             {
-                float value_u = _curHealth - value;
+                float damage = _curHealth - value;
 
-                if(sufferAmount + Mathf.Abs(value_u) * 1.75f < 6)
-                    sufferAmount += Mathf.Abs(value_u) * 1.75f;
+                if(sufferAmount + Mathf.Abs(damage) * 1.75f < 6)
+                    sufferAmount += Mathf.Abs(damage) * 1.75f;
                 else
                     sufferAmount = 6;
             }

@@ -40,9 +40,9 @@ public class S_1Director : A_Director
 		}
 		this.sprites.Add(GameObject.Find("background_mist").GetComponent<tk2dSprite>());
 		// All sprites start transparent. They fade in only inside debris.
-		this.sprites.ForEach(delegate (tk2dSprite i)
+		this.sprites.ForEach(delegate (tk2dSprite sprite)
 		{
-			i.color = new Color(i.color.r, i.color.g, i.color.b, 0f);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f);
 		});
 	}
 
@@ -60,11 +60,11 @@ public class S_1Director : A_Director
 		// inDarkness has an effect here only inside debris.
 		if (this.insideDebris)
 		{
-			this.sprites.ForEach(delegate (tk2dSprite i)
+			this.sprites.ForEach(delegate (tk2dSprite sprite)
 			{
 				// A rate of deltaTime / 4 gives a slow fade, about 0.4% of the gap per frame at 60
 				// fps.
-				i.color = new Color(i.color.r, i.color.g, i.color.b, Mathf.Lerp(i.color.a, 1f, Time.deltaTime / 4f));
+				sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Lerp(sprite.color.a, 1f, Time.deltaTime / 4f));
 			});
 			if (this.inDarkness)
 			{
@@ -88,9 +88,9 @@ public class S_1Director : A_Director
 			// Outside debris only the shaft intensity fades. Radius, blur and light intensity keep
 			// their last values.
 			this.sunShafts.sunShaftIntensity = Mathf.Lerp(this.sunShafts.sunShaftIntensity, 0f, Time.deltaTime / 3f);
-			this.sprites.ForEach(delegate (tk2dSprite i)
+			this.sprites.ForEach(delegate (tk2dSprite sprite)
 			{
-				i.color = new Color(i.color.r, i.color.g, i.color.b, Mathf.Lerp(i.color.a, 0f, Time.deltaTime / 4f));
+				sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Lerp(sprite.color.a, 0f, Time.deltaTime / 4f));
 			});
 		}
 	}
@@ -99,9 +99,9 @@ public class S_1Director : A_Director
 	{
 		if (GameObject.Find("trigger_enterDebris"))
 		{
-			this.sprites.ForEach(delegate (tk2dSprite i)
+			this.sprites.ForEach(delegate (tk2dSprite sprite)
 			{
-				i.color = new Color(i.color.r, i.color.g, i.color.b, 0f);
+				sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0f);
 			});
 		}
 	}

@@ -142,15 +142,15 @@ public class S_GUI : MonoBehaviour {
 		
 		if (Event.current.type.Equals(EventType.Repaint)) {
 			// Draw shield bar
-			int heatStrip = Mathf.CeilToInt(player.CurShield * 5 / player.MaxShield - 1.0f);
-			for (int i = 0; i<heatStrip; i++) {
+			int shieldStripes = Mathf.CeilToInt(player.CurShield * 5 / player.MaxShield - 1.0f);
+			for (int i = 0; i<shieldStripes; i++) {
 				Graphics.DrawTexture(new Rect(i*16*hm, 34*hm, 47*hm, 34*hm), shield5Tex, guiMat);
 			}
 			float percent = player.CurShield * 5 / player.MaxShield; 
 			// Missing fraction of the partial slot: for 2.4 slots it is 3 - 2.4 = 0.6, which picks
 			// shield2Tex. A whole number gives 0, which draws a full stripe.
 			percent = Mathf.CeilToInt(percent) - percent;
-			Graphics.DrawTexture(new Rect(heatStrip * 16*hm, 34*hm, 47*hm, 34*hm),
+			Graphics.DrawTexture(new Rect(shieldStripes * 16*hm, 34*hm, 47*hm, 34*hm),
 				percent < 0.2 || percent == 0 ?  shield5Tex : percent < 0.4 ? shield4Tex :
 				percent < 0.6 ? shield3Tex : percent < 0.8 ? shield2Tex : shield1Tex, guiMat);
 			

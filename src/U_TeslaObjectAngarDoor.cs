@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class U_TeslaObjectAngarDoor : A_TeslaObject {
 
-    Transform obj1;
-    Transform obj2;
+    Transform half1;
+    Transform half2;
     Transform d1;
     Transform d2;
 
@@ -14,8 +14,8 @@ public class U_TeslaObjectAngarDoor : A_TeslaObject {
     {
         base.Awake();
 
-        obj1 = transform.FindChild("1");
-        obj2 = transform.FindChild("2");
+        half1 = transform.FindChild("1");
+        half2 = transform.FindChild("2");
 
         d1 = transform.FindChild("d1");
         d2 = transform.FindChild("d2");
@@ -28,8 +28,8 @@ public class U_TeslaObjectAngarDoor : A_TeslaObject {
         if (activated)
         {
             // Lerp by frame time slows as each half nears its marker.
-            obj1.position = Vector3.Lerp(obj1.position, d1.position, Time.deltaTime);
-            obj2.position = Vector3.Lerp(obj2.position, d2.position, Time.deltaTime);
+            half1.position = Vector3.Lerp(half1.position, d1.position, Time.deltaTime);
+            half2.position = Vector3.Lerp(half2.position, d2.position, Time.deltaTime);
         }
     }
 }
